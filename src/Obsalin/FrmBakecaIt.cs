@@ -47,8 +47,8 @@ namespace Obsalin
         {
             if (Session.IsProcessing)
                 return;
-            Session.IsProcessing = true;
             File.WriteAllText(settingsFile, JsonConvert.SerializeObject(Session.Cfg, Formatting.Indented));
+            Session.IsProcessing = true;
             new Thread(Run) { IsBackground = true }.Start();
         }
 
