@@ -3,8 +3,6 @@
  * form, which the host shows, while start, stop and count resets all go to the working form.
  */
 using System.Threading.Tasks;
-using Microsoft.CSharp.RuntimeBinder;
-using Obsalin;
 
 namespace Obsalin
 {
@@ -25,10 +23,9 @@ namespace Obsalin
 
         public string Name()
         {
-            string text = Account.Code;
             // The separator comes from Module1.SERT, so only callers in this assembly get it.
             string separator = Module1.SERT("서", 1955971377);
-            return text + separator + Account.Id;
+            return Account.Code + separator + Account.Id;
         }
 
         public FrmTemplate PluginForm()
