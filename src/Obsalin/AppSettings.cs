@@ -1,7 +1,4 @@
-using System.CodeDom.Compiler;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
-using Newtonsoft.Json;
 
 namespace Obsalin
 {
