@@ -1,3 +1,6 @@
+using System.Reflection;
+using System.Text;
+
 /// <summary>
 /// Builds a new string by XOR-ing each character of the text with a key, and answers only callers
 /// from its own assembly.
@@ -7,11 +10,11 @@ internal class Module1
     public static string SERT(string text, int key)
     {
         // Callers from another assembly get null back.
-        if (global::System.Reflection.Assembly.GetExecutingAssembly().FullName != global::System.Reflection.Assembly.GetCallingAssembly().FullName)
+        if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)
         {
             return null;
         }
-        global::System.Text.StringBuilder result = new global::System.Text.StringBuilder();
+        StringBuilder result = new StringBuilder();
         for (int i = 0; i < text.Length; i++)
         {
             // The XOR is done as int, and the cast keeps only its low 16 bits.
